@@ -50,11 +50,11 @@ const float frameLength = 0.0625f;
 for (var frame = 1; frame <= seconds / frameLength; frame++)
 {
     button.onClick.Invoke();
-    foreach (var box in PlayerLoop.scene.Where(g => g.GetComponent<Rigidbody>() != null).ToList())
+    foreach (var box in PlayerLoop.scene.Select(g => g.GetComponent<Rigidbody>()).Where(body => body != null).ToList())
     {
-        belt.SendMessage("OnCollisionStay", new Collision { gameObject = box });
+        belt.SendMessage("OnCollisionStay", new Collision { gameObject = box.gameObject });
         var from = box.transform.position.x;
-        box.transform.position += box.GetComponent<Rigidbody>().velocity * frameLength;
+        box.transform.position += box.velocity * frameLength;
         foreach (var trigger in triggers)
             if (from < trigger.transform.position.x && trigger.transform.position.x <= box.transform.position.x)
                 trigger.SendMessage("OnTriggerEnter", box.GetComponent<Collider>());

@@ -8,9 +8,9 @@ public class converBelt : MonoBehaviour
         if (collision.gameObject.CompareTag("largeBox") || collision.gameObject.CompareTag("longBox")
                 || collision.gameObject.CompareTag("smallBox") || collision.gameObject.CompareTag("wideBox"))
         {
-            Rigidbody _boxRigidbody = collision.gameObject.GetComponent<Rigidbody>();
-            _boxRigidbody.constraints = RigidbodyConstraints.FreezeRotation;
-            _boxRigidbody.velocity = transform.right * beltSpeed;
+            Rigidbody boxRigidbody = collision.gameObject.GetComponent<Rigidbody>();
+            boxRigidbody.constraints = RigidbodyConstraints.FreezeRotation;
+            boxRigidbody.velocity = transform.right * beltSpeed;
         }
     }
 }
